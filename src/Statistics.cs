@@ -71,18 +71,10 @@ namespace BetManager
                     numCada = end.Year - start.Year;
                     break;
                 case 2:
-                    if (start.Year != end.Year)
-                    {
-                        // Counts months across only one year boundary: Nov 2023 to Feb 2024 gives
-                        // 12-11+2 = 3, so 4 slots after the increment. Ranges longer than that get
-                        // too few slots.
-                        numCada = 12-start.Month + end.Month;
-                    }
-                    else
-                        numCada = end.Month - start.Month;
+                    numCada = (end.Year - start.Year) * 12 + end.Month - start.Month;
                     break;
                 case 3:
-                    TimeSpan dif = end - start;
+                    TimeSpan dif = end.Date - start.Date;
                     numCada = dif.Days;
                     break;
             }
@@ -115,18 +107,11 @@ namespace BetManager
                             time = a.date.Year - start.Date.Year;
                             break;
                         case 2:
-                            // A month earlier than the start month is taken to be in the next
-                            // year: start Nov, a bet in Feb gives 2+(12-11) = 3.
-                            if(start.Year != end.Year && a.date.Month < start.Month)
-                            {
-                                time=a.date.Month+ (12-start.Month);
-                            }else
-                                time = a.date.Month - start.Date.Month; 
+                            time = (a.date.Year - start.Year) * 12 + a.date.Month - start.Date.Month; 
                             break;
                         case 3:
-                            // Uses the full start value; if start has a time of day, an end-day
-                            // bet at an earlier hour gives one day fewer.
-                            TimeSpan dif = a.date -start;
+                            // Days between dates, as the range check compares dates only.
+                            TimeSpan dif = a.date.Date -start.Date;
                             time = dif.Days;
                             break;
                     }
@@ -263,6 +248,7 @@ namespace BetManager
                     }
                 }
             }
+            String category = title;
             String[] labels = new String[numCada];
             ArrayList lista = new ArrayList();
             ArrayList lista2 = new ArrayList();
@@ -276,8 +262,7 @@ namespace BetManager
                         // Categories missing in a slot stay 0.
                         valores[unicos.IndexOf(t.t)] = t.v;
                 }
-                // Reused here for the x label; the chart title later comes from the last pass, not
-                // from the category name chosen above.
+                // Reused here for the x label; the chart title takes the category name kept above.
                 title = "";
                 switch (tiempo)
                 {
@@ -353,7 +338,7 @@ namespace BetManager
             {
                 pane.XAxis.Scale.TextLabels = (String[])unicos.ToArray(typeof(string));
             }
-            pane.Title.Text = title + " Chart";
+            pane.Title.Text = category + " Chart";
             pane.YAxis.Title.Text = fontsize;
             zgc.AxisChange();
             if (values)

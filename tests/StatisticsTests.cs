@@ -48,6 +48,38 @@ namespace BetManager.Tests
         }
 
         [Fact]
+        public void BarChartIsNamedAfterItsCategory()
+        {
+            Bars(new DateTime(2024, 1, 1), new DateTime(2024, 12, 31), 3, 5, 2);
+
+            Assert.Equal("Status Chart", zgc.GraphPane.Title.Text);
+        }
+
+        [Fact]
+        public void BarChartGivesEachMonthOverSeveralYearsItsOwnSlot()
+        {
+            Bars(new DateTime(2023, 11, 1), new DateTime(2025, 2, 1), 3, 0, 2);
+
+            Assert.Equal(16, zgc.GraphPane.XAxis.Scale.TextLabels.Length);
+            // Bets of 2023-12, 2024-01, 03, 05, 08, 11 and 12.
+            double[] expected = new double[16];
+            foreach (int slot in new[] { 1, 2, 4, 6, 9, 12, 13 })
+            {
+                expected[slot] = 1;
+            }
+            Assert.Equal(expected, Values(0));
+        }
+
+        [Fact]
+        public void BarChartCountsDaysBetweenDatesWhenStartHasATimeOfDay()
+        {
+            // The one bet in range is on 2024-01-20.
+            Bars(new DateTime(2024, 1, 19, 15, 0, 0), new DateTime(2024, 1, 21, 10, 0, 0), 3, 0, 3);
+
+            Assert.Equal(new[] { 0.0, 1.0, 0.0 }, Values(0));
+        }
+
+        [Fact]
         public void PieChartFilteredByStatusCountsBookmakers()
         {
             statistics.DibujarDiagramaSectores(manager, zgc2, manager.apuestas, new DateTime(2023, 1, 1), new DateTime(2024, 12, 31), 4, 5, 1, "Won");

@@ -78,8 +78,9 @@ namespace BetManager
                     numCada = dif.Days;
                     break;
             }
-            // The range is inclusive, so equal start and end still give one slot.
-            numCada++;
+            // The range is inclusive, so equal start and end still give one slot; a start after
+            // the end gives none.
+            numCada = Math.Max(numCada + 1, 0);
             for (int i = 0; i < numCada; i++)
             {
                 System.Collections.ArrayList b = new System.Collections.ArrayList();

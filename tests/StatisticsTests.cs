@@ -80,6 +80,14 @@ namespace BetManager.Tests
         }
 
         [Fact]
+        public void BarChartWithStartAfterEndHasNoSlots()
+        {
+            Bars(new DateTime(2024, 6, 1), new DateTime(2024, 1, 1), 3, 0, 2);
+
+            Assert.Empty(zgc.GraphPane.XAxis.Scale.TextLabels);
+        }
+
+        [Fact]
         public void PieChartFilteredByStatusCountsBookmakers()
         {
             statistics.DibujarDiagramaSectores(manager, zgc2, manager.apuestas, new DateTime(2023, 1, 1), new DateTime(2024, 12, 31), 4, 5, 1, "Won");

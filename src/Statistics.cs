@@ -9,13 +9,13 @@ namespace BetManager
 {
     struct Stat
     {
-        public Stat(double V, String T)
+        public Stat(double value, String label)
         {
-            v = V;
-            t = T;
+            this.value = value;
+            this.label = label;
         }
-        public double v;
-        public String t;
+        public double value;
+        public String label;
     }
     class Statistics
     {
@@ -58,7 +58,7 @@ namespace BetManager
         public void DibujarDiagramaBarras(Manager manager, ZedGraphControl zgc, ArrayList apuestasList, DateTime start, DateTime end, int money, int clasificacion, int tiempo, bool curva, bool values)
         {
             String title = "";
-            String fontsize = "";
+            String yAxisTitle = "";
             int numCada = 0;
             ArrayList barAux = new ArrayList();
             // Number of time slots minus one, found from the whole date range.
@@ -199,19 +199,19 @@ namespace BetManager
                     {
                         case 0:
                             numero = (Double)a.dBenefits;
-                            fontsize = "Profits (" + manager.GetDBCurrency() + ")";
+                            yAxisTitle = "Profits (" + manager.GetDBCurrency() + ")";
                             break;
                         case 1:
                             numero = (Double)a.dWinings;
-                            fontsize = "Winnings (" + manager.GetDBCurrency() + ")";
+                            yAxisTitle = "Winnings (" + manager.GetDBCurrency() + ")";
                             break;
                         case 2:
                             numero = (Double)a.dStake;
-                            fontsize = "Turnover (" + manager.GetDBCurrency() + ")";
+                            yAxisTitle = "Turnover (" + manager.GetDBCurrency() + ")";
                             break;
                         case 3:
                             numero = 1;
-                            fontsize = "# Bets";
+                            yAxisTitle = "# Bets";
                             break;
                     }
                     if (cual == -1)
@@ -224,7 +224,7 @@ namespace BetManager
                         // Stat is a struct, so the boxed copy is changed and put back in place;
                         // changing it alone would not alter the list.
                         Stat s2 = (Stat)o[cual];
-                        s2.v += numero;
+                        s2.value += numero;
                         o.RemoveAt(cual);
                         o.Insert(cual, s2);
                     }
@@ -242,9 +242,9 @@ namespace BetManager
             {
                 foreach (Stat t in al)
                 {
-                    if (!unicos.Contains(t.t))
+                    if (!unicos.Contains(t.label))
                     {
-                        unicos.Add(t.t);
+                        unicos.Add(t.label);
                         cada++;
                     }
                 }
@@ -261,7 +261,7 @@ namespace BetManager
                 foreach (Stat t in apAlista)
                 {
                         // Categories missing in a slot stay 0.
-                        valores[unicos.IndexOf(t.t)] = t.v;
+                        valores[unicos.IndexOf(t.label)] = t.value;
                 }
                 // Reused here for the x label; the chart title takes the category name kept above.
                 title = "";
@@ -340,7 +340,7 @@ namespace BetManager
                 pane.XAxis.Scale.TextLabels = (String[])unicos.ToArray(typeof(string));
             }
             pane.Title.Text = category + " Chart";
-            pane.YAxis.Title.Text = fontsize;
+            pane.YAxis.Title.Text = yAxisTitle;
             zgc.AxisChange();
             if (values)
             {
@@ -353,7 +353,7 @@ namespace BetManager
         {
             for (int i = 0; i < al.Count;i++ )
             {
-                if(((Stat)al[i]).t.Equals(value))return i;
+                if(((Stat)al[i]).label.Equals(value))return i;
             }
             return -1;
         }
@@ -372,55 +372,54 @@ namespace BetManager
             ArrayList sectorizacion = new ArrayList();
             ArrayList sectorization_value = new ArrayList();
             String description = "";
-            String description2 = "";
+            String filterDescription = "";
             foreach (Apuesta a in apuestasList)
             {
                 if (filter > 0)
                 {
-                    // Accepted is inverted: it becomes false on a match, and bets still true are
-                    // skipped.
-                    Boolean Accepted = true;
+                    // A bet stays rejected unless its field matches.
+                    Boolean rejected = true;
                     switch (filter)
                     {
                         case 1:
-                            description2 = "Type";
+                            filterDescription = "Type";
                             if (a.nType == filter_value)
                             {
-                                Accepted = false;
+                                rejected = false;
                             }
                             break;
                         case 2:
-                            description2 = "Sport";
+                            filterDescription = "Sport";
                             // Sport and bet type filters keep only single bets, since only those
                             // are read from bets[0].
                             if (a.nType == 0 && a.bets[0].nSport == filter_value)
                             {
-                                Accepted = false;
+                                rejected = false;
                             }
                             break;
                         case 3:
-                            description2 = "Type of Bet";
+                            filterDescription = "Type of Bet";
                             if (a.nType == 0 && a.bets[0].nBetType == filter_value)
                             {
-                                Accepted = false;
+                                rejected = false;
                             }
                             break;
                         case 4:
-                            description2 = "Bookmaker";
+                            filterDescription = "Bookmaker";
                             if (a.nBookMaker == filter_value)
                             {
-                                Accepted = false;
+                                rejected = false;
                             }
                             break;
                         case 5:
-                            description2 = "Status";
+                            filterDescription = "Status";
                             if (a.nStatus == filter_value)
                             {
-                                Accepted = false;
+                                rejected = false;
                             }
                             break;
                     }
-                    if (Accepted) continue;
+                    if (rejected) continue;
                 }
                 
                 if (a.date.Date >= start.Date && a.date.Date <= end.Date)
@@ -506,11 +505,11 @@ namespace BetManager
                         {
                             // Values are boxed ints, so the count is replaced rather than changed
                             // in place.
-                            int time = sectorizacion.IndexOf(desc);
-                            Int32 num = (Int32)sectorization_value[time];
+                            int index = sectorizacion.IndexOf(desc);
+                            Int32 num = (Int32)sectorization_value[index];
                             num++;
-                            sectorization_value.RemoveAt(time);
-                            sectorization_value.Insert(time, num);
+                            sectorization_value.RemoveAt(index);
+                            sectorization_value.Insert(index, num);
                         }
                         else
                         {
@@ -545,7 +544,7 @@ namespace BetManager
                 pane.Title.Text = description + " Chart";
             if (filter > 0)
             {
-                TextObj text = new TextObj("Filter by: " + description2 + "\nValue: " + valor_filtro, 0.05f, 0.1f, CoordType.PaneFraction);
+                TextObj text = new TextObj("Filter by: " + filterDescription + "\nValue: " + valor_filtro, 0.05f, 0.1f, CoordType.PaneFraction);
                 text.Location.AlignH = AlignH.Left;
                 text.Location.AlignV = AlignV.Top;
                 text.FontSpec.Border.IsVisible = true;

@@ -83,8 +83,7 @@ namespace BetManager
             numCada = Math.Max(numCada + 1, 0);
             for (int i = 0; i < numCada; i++)
             {
-                System.Collections.ArrayList b = new System.Collections.ArrayList();
-                barAux.Add(b);
+                barAux.Add(new ArrayList());
             }
 
             foreach (Apuesta a in apuestasList)
@@ -550,7 +549,7 @@ namespace BetManager
                 text.FontSpec.Border.IsVisible = true;
                 text.FontSpec.IsBold = true;
                 text.FontSpec.Fill = new Fill(Color.White, Color.FromArgb(217, 226, 234), 90f);
-                text.FontSpec.StringAlignment = System.Drawing.StringAlignment.Center;
+                text.FontSpec.StringAlignment = StringAlignment.Center;
       
                 pane.GraphObjList.Add(text);
                 // A black copy shifted slightly right and down acts as a shadow. It is added after
